@@ -42,7 +42,7 @@ namespace WebTube {
                 
                 ConnectionStatus connectionStatus = user.TestUserConnectivity();
                 
-                if (connectionStatus.State == ConnectionState.Success) {
+                if (connectionStatus.State == ConnectionState.Successful) {
                     user.SetMediaData();
                     users.AddUser(user);
                     

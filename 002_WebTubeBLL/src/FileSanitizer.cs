@@ -6,8 +6,8 @@ namespace WebTube.BLL
     public class FileSanitizer
     {
         /// <summary>
-        /// Swaps characters Windows rejects in file names for look-alike ones; other characters,
-        /// such as '|', pass through unchanged.
+        /// Swaps characters Windows rejects in file names for look-alike ones; other characters pass
+        /// through unchanged.
         /// </summary>
         public static string MakeWindowsSafe(string fileName)
         {
@@ -19,6 +19,7 @@ namespace WebTube.BLL
             fileName = fileName.Replace('"', '\'');
             fileName = fileName.Replace('<', '[');
             fileName = fileName.Replace('>', ']');
+            fileName = fileName.Replace('|', '-');
 
             return fileName;
         }
