@@ -47,11 +47,11 @@ namespace WebTube {
                     users.AddUser(user);
                     
                     if (user.Media.AllMedia.Count > 0) {
-                        // The DataContext is only replaced when media exists, so an empty result
-                        // leaves the previous user's list on screen.
                         listView.DataContext = user.Media.AllMedia;
                     }
                     else {
+                        // The empty list replaces the previous user's, which disables Download All.
+                        listView.DataContext = user.Media.AllMedia;
                         MessageBox.Show("This user has no videos uploaded.", "WebTube - No Media Available", MessageBoxButton.OK, MessageBoxImage.Information);
                     }
                 }

@@ -43,10 +43,9 @@ namespace WebTube.BLL
 
         public void Add(DownloadItem item)
         {
-            // With no OnDownloadAdded handler attached, the item is not added at all.
+            this.queue.Add(item);
             if (OnDownloadAdded != null)
             {
-                this.queue.Add(item);
                 OnDownloadAdded(this, item);
             }
         }
@@ -96,11 +95,10 @@ namespace WebTube.BLL
         {
             bool removed = false;
 
-            // With no OnDownloadRemoved handler, nothing is removed and false is returned; with a
-            // handler, the event fires even if the item was not in the queue.
+            // With a handler, the event fires even if the item was not in the queue.
+            removed = this.queue.Remove(item);
             if (OnDownloadRemoved != null)
             {
-                removed = this.queue.Remove(item);
                 OnDownloadRemoved(this, item);
             }
             return removed;

@@ -17,19 +17,20 @@ namespace WebTube.Tests
             List<DownloadItem> removed = new List<DownloadItem>();
             Dictionary<DownloadItem, List<int>> progress = new Dictionary<DownloadItem, List<int>>();
 
+            DownloadUser user = new DownloadUser("welvidor");
+            user.SetMediaData();
+            DownloadUserCollection.GetInstance().AddUser(user);
+
+            // A video whose watch page is gone fails, is taken off, and the worker goes on. It is
+            // added before any handler is attached, and is queued all the same.
+            DownloadItem gone = new DownloadItem() { Title = "Gone", Url = user.Media.AllMedia[0].Url.Replace("vid001", "gone"), Username = "welvidor" };
+            DownloadQueue.GetInstance().Add(gone);
+
             // As Window1's constructor does.
             DownloadQueue.OnDownloadAdded += (sender, e) => progress[e] = new List<int>();
             DownloadQueue.OnDownloadRemoved += (sender, e) => removed.Add(e);
             DownloadQueue.OnDownloadProgress += (sender, e, percent) => progress[e].Add(percent);
             QueueRobot.Init();
-
-            DownloadUser user = new DownloadUser("welvidor");
-            user.SetMediaData();
-            DownloadUserCollection.GetInstance().AddUser(user);
-
-            // A video whose watch page is gone fails, is taken off, and the worker goes on.
-            DownloadItem gone = new DownloadItem() { Title = "Gone", Url = user.Media.AllMedia[0].Url.Replace("vid001", "gone"), Username = "welvidor" };
-            DownloadQueue.GetInstance().Add(gone);
 
             // As cmdDownloadAll_Click does.
             foreach (DownloadItem downloadItem in DownloadUserCollection.GetInstance().GetUser("welvidor").Media.AllMedia)

@@ -18,7 +18,8 @@ namespace WebTube.Tests
 
             VideoFile mp4 = new VideoFile() { VideoFormat = VideoFormatType.MP4720 };
             VideoFile flv = new VideoFile() { VideoFormat = VideoFormatType.FLV240 };
-            Assert.Same(flv, manager.GetBestQualityVideo(new List<VideoFile>() { mp4, flv }));
+            // A format listed twice gives its first file.
+            Assert.Same(flv, manager.GetBestQualityVideo(new List<VideoFile>() { mp4, flv, new VideoFile() { VideoFormat = VideoFormatType.FLV240 } }));
             Assert.Null(manager.GetBestQualityVideo(new List<VideoFile>() { new VideoFile() { VideoFormat = VideoFormatType.MP4360 } }));
         }
 
