@@ -46,12 +46,10 @@ namespace WebTube {
                     user.SetMediaData();
                     users.AddUser(user);
                     
-                    if (user.Media.AllMedia.Count > 0) {
-                        listView.DataContext = user.Media.AllMedia;
-                    }
-                    else {
-                        // The empty list replaces the previous user's, which disables Download All.
-                        listView.DataContext = user.Media.AllMedia;
+                    // An empty list replaces the previous user's too, which disables Download All.
+                    listView.DataContext = user.Media.AllMedia;
+                    
+                    if (user.Media.AllMedia.Count == 0) {
                         MessageBox.Show("This user has no videos uploaded.", "WebTube - No Media Available", MessageBoxButton.OK, MessageBoxImage.Information);
                     }
                 }

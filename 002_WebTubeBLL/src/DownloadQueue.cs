@@ -93,10 +93,9 @@ namespace WebTube.BLL
 
         public bool Remove(DownloadItem item)
         {
-            bool removed = false;
+            bool removed = this.queue.Remove(item);
 
             // With a handler, the event fires even if the item was not in the queue.
-            removed = this.queue.Remove(item);
             if (OnDownloadRemoved != null)
             {
                 OnDownloadRemoved(this, item);
