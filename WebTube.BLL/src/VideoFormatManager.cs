@@ -102,7 +102,7 @@ namespace WebTube.BLL
             foreach (VideoFormatType format in QualityPreference)
             {
                 //do a linq query on the files to get one that matches the format we want
-                file = (from f in files where f.VideoFormat == format select f).FirstOrDefault() as VideoFile;
+                file = (from f in files where f.VideoFormat == format select f).FirstOrDefault();
 
                 //if the file is not null, then we found one in our preferences that exists.
                 if (file != null) break;
