@@ -129,7 +129,7 @@ namespace WebTube {
                         // the queue.
                         ListViewItem container = listViewQueue.ItemContainerGenerator.ContainerFromIndex(0) as ListViewItem;
                         
-                        ContentPresenter myContentPresenter = GetFrameworkElementByName<ContentPresenter>(container);
+                        ContentPresenter myContentPresenter = GetFrameworkElementByType<ContentPresenter>(container);
                         
                         ProgressBar progressBar = FindVisualChild<ProgressBar>(myContentPresenter);
                         
@@ -165,7 +165,7 @@ namespace WebTube {
         /// Unlike FindVisualChild this matches the exact type only, so a subclass of T is never
         /// returned.
         /// </summary>
-        private static T GetFrameworkElementByName<T>(FrameworkElement referenceElement) where T : FrameworkElement {
+        private static T GetFrameworkElementByType<T>(FrameworkElement referenceElement) where T : FrameworkElement {
             FrameworkElement foundFrameworkElement = null;
             for (int i = 0; i < System.Windows.Media.VisualTreeHelper.GetChildrenCount(referenceElement); i++) {
                 foundFrameworkElement = System.Windows.Media.VisualTreeHelper.GetChild(referenceElement, i) as FrameworkElement;
@@ -174,7 +174,7 @@ namespace WebTube {
                     break;
                 }
                 else if (foundFrameworkElement != null) {
-                    foundFrameworkElement = GetFrameworkElementByName<T>(foundFrameworkElement);
+                    foundFrameworkElement = GetFrameworkElementByType<T>(foundFrameworkElement);
                     if (foundFrameworkElement != null && foundFrameworkElement.GetType() == typeof(T)) {
                         break;
                     }
